@@ -261,6 +261,10 @@ public class PileDriverController : VehicleControl
         {
             obj.transform.localPosition += new Vector3(0, speedMovement * Time.deltaTime, 0);
             playHydraulicSound = true;
+            if (deformator)
+            {
+                deformer.canDeform = false;
+            }
         }
         else if(control.value == 0 && tempY > minPos)
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Constraction;
 using UnityEngine.UI;
-using FullInspector;
 
 public class TestStuff : MonoBehaviour {
 

@@ -1,0 +1,7 @@
+namespace Constraction;
+
+public enum CarType
+{
+    Excavator,
+    СoncretePump
+}

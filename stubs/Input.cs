@@ -1,0 +1,20 @@
+// Replacements for the touch-joystick assets CN Controls (CnControls) and the standard assets'
+// cross-platform input (UnityStandardAssets.CrossPlatformInput): their axes, read from the table
+// that the host (the example or a test) sets.
+using UnityEngine;
+
+namespace CnControls
+{
+    public static class CnInputManager
+    {
+        public static float GetAxis(string axisName) => EngineHost.axes.TryGetValue(axisName, out float value) ? value : 0;
+    }
+}
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+    public static class CrossPlatformInputManager
+    {
+        public static float GetAxis(string name) => CnControls.CnInputManager.GetAxis(name);
+    }
+}
