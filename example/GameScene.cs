@@ -6,9 +6,8 @@ using UnityEngine.UI;
 namespace Example;
 
 /// <summary>
-/// The game scene as the engine's scene loading builds it: the main controller with the GUI and
-/// mission controllers, the loading screen showing, the car's ScreenControl in work mode, the
-/// buttons, the debug panel and a flat terrain. Each car's scene adds its rig.
+/// The game scene as scene loading builds it: the controllers, the loading screen showing, the
+/// car's screen in work mode, the buttons and a flat terrain. Each car's scene adds its rig.
 /// </summary>
 public class GameScene
 {

@@ -8,8 +8,8 @@ using static UnityEngine.EngineHost;
 namespace Example;
 
 /// <summary>
-/// The start, doing the host's part: builds the named car's scene, clicks Play, feeds the car's
-/// controls over frames and prints the figures that they move, then clicks Restart.
+/// The start, doing the host's part: plays the named car, feeds its controls over frames and
+/// prints the figures that they move, then clicks Restart.
 /// </summary>
 public static class Program
 {

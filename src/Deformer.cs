@@ -30,7 +30,7 @@ public class Deformer : MonoBehaviour
         Lower(craterDepth);
     }
 
-    // Lowers each height-map cell within the radius by the depth, in world units, down to 0.
+    // Lowers each cell within the radius by the depth, in world units, down to 0.
     void Lower(float depth)
     {
         Terrain terrain = Terrain.activeTerrain;
@@ -42,18 +42,23 @@ public class Deformer : MonoBehaviour
         {
             return;
         }
-        float[,] heights = data.GetHeights(0, 0, last + 1, last + 1);
-        for (int row = 0; row <= last; row++)
+        // Only the square around the radius, clipped to the map, can change.
+        int left = (int)Mathf.Max(0, (place.x - radius) / data.size.x * last);
+        int bottom = (int)Mathf.Max(0, (place.z - radius) / data.size.z * last);
+        int right = (int)Mathf.Min(last, (place.x + radius) / data.size.x * last + 1);
+        int top = (int)Mathf.Min(last, (place.z + radius) / data.size.z * last + 1);
+        float[,] heights = data.GetHeights(left, bottom, right - left + 1, top - bottom + 1);
+        for (int row = 0; row <= top - bottom; row++)
         {
-            for (int column = 0; column <= last; column++)
+            for (int column = 0; column <= right - left; column++)
             {
-                Vector3 cell = new Vector3(column * data.size.x / last, 0, row * data.size.z / last);
+                Vector3 cell = new Vector3((left + column) * data.size.x / last, 0, (bottom + row) * data.size.z / last);
                 if (Vector3.Distance(cell, place) <= radius)
                 {
                     heights[row, column] = Mathf.Max(0, heights[row, column] - depth / data.size.y);
                 }
             }
         }
-        data.SetHeights(0, 0, heights);
+        data.SetHeights(left, bottom, heights);
     }
 }

@@ -45,13 +45,14 @@ public static class Physics
     {
         hitInfo = new RaycastHit();
         float nearest = maxDistance;
+        SN.Vector3 way = direction.normalized.sn;
         foreach (BoxCollider box in EngineHost.objects.Where(o => o.activeInHierarchy && (layerMask & 1 << o.layer) != 0)
             .SelectMany(o => o.components.OfType<BoxCollider>()).Where(b => b.enabled))
         {
             // The box lies along the world's axes; low and high are the distances to its faces.
             Vector3 middle = box.transform.position + box.center - origin;
-            SN.Vector3 low = (middle - 0.5f * box.size).sn / direction.normalized.sn;
-            SN.Vector3 high = (middle + 0.5f * box.size).sn / direction.normalized.sn;
+            SN.Vector3 low = (middle - 0.5f * box.size).sn / way;
+            SN.Vector3 high = (middle + 0.5f * box.size).sn / way;
             SN.Vector3 enters = SN.Vector3.Min(low, high);
             SN.Vector3 exits = SN.Vector3.Max(low, high);
             float enter = Math.Max(0, Math.Max(enters.X, Math.Max(enters.Y, enters.Z)));

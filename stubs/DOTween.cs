@@ -1,5 +1,5 @@
-// Replacement for DOTween (DG.Tweening), the tween asset: the one tween that the scripts start, a
-// turn of a transform's local rotation, run by a hidden behaviour from its Update as frames pass.
+// Replacement for DOTween (DG.Tweening), the tween asset: the local rotation tween that the
+// scripts start, run by a hidden behaviour as frames pass.
 using UnityEngine;
 
 namespace DG.Tweening;

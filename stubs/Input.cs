@@ -1,6 +1,5 @@
-// Replacements for the touch-joystick assets CN Controls (CnControls) and the standard assets'
-// cross-platform input (UnityStandardAssets.CrossPlatformInput): their axes, read from the table
-// that the host (the example or a test) sets.
+// Replacements for the joystick assets CN Controls (CnControls) and the standard assets' input
+// (UnityStandardAssets.CrossPlatformInput): axes read from the table that the host sets.
 using UnityEngine;
 
 namespace CnControls
