@@ -7,10 +7,7 @@ using static UnityEngine.EngineHost;
 
 namespace Example;
 
-/// <summary>
-/// The start, doing the host's part: plays the named car, feeds its controls over frames and
-/// prints the figures that they move, then clicks Restart.
-/// </summary>
+// The start: plays the named car, feeds its controls and prints what they move.
 public static class Program
 {
     public static int Main(string[] args)

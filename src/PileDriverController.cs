@@ -151,6 +151,7 @@ public class PileDriverController : VehicleControl
             ApllyTrackOffset();
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
+            currentHydraulicStatus = false;
             return;
         }
 
@@ -325,9 +326,8 @@ public class PileDriverController : VehicleControl
         float valueUpDown = CnInputManager.GetAxis("Vertical");
         float valueRightLeft = CnInputManager.GetAxis("Horizontal");
 
-        // Both tracks scroll with body speed; the second branch is reached only when speed is at
-        // most 0.03 and input is negative.
-        if (valueUpDown > 0 || (GetComponent<Rigidbody>().velocity.magnitude > 0.03f))
+        // Both tracks scroll with body speed, back while the body moves backward.
+        if (Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) >= 0)
         {
             leftTrack.mainTextureOffset += new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
             rightTrack.mainTextureOffset += new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);

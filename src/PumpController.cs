@@ -313,9 +313,7 @@ public class PumpController : VehicleControl
             {
                 hydraulicSound.Stop();
             }
-            // Stores the frame flag rather than enable, so this only holds true while both have
-            // the same value.
-            currentHydraulicStatus = playHydraulicSound;
+            currentHydraulicStatus = enable;
         }
     }
 

@@ -100,8 +100,8 @@ public class SLJ900Controller : MonoBehaviour
         ApllyXRotation(secondLeg, secondLegInputValue, turnSpeed);
         bridge.position += Vector3.up * -bridgeLegInputValue * Time.deltaTime;
 
-        // The chassis can slide only while it is within 9 units of the leg base.
-        if (Vector3.Distance(transform.position, legBase.position) < 9f)
+        // The chassis can slide only where the slide leaves it within 9 units of the leg base.
+        if (Vector3.Distance(transform.position + transform.forward * moveChassisInputValue * Time.deltaTime * shiftSpeed, legBase.position) < 9f)
         {
             MoveWithLegBase(moveChassisInputValue);
         }

@@ -48,7 +48,10 @@ public class SLJ900Tests
         Run(2);
         Assert.Equal((2, 4), (Math.Round(rig.transform.position.z, 2), Math.Round(rig.legBase.position.z, 2)));
         Run(20);
-        Assert.InRange(rig.transform.position.z, 13, 13.05f);
+        Assert.InRange(rig.transform.position.z, 12.9f, 13);
+        s.moveChassisInput.value = 0;
+        Run(1);
+        Assert.InRange(rig.transform.position.z, 11.9f, 12);
     }
 
     [Fact]
