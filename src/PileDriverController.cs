@@ -148,7 +148,7 @@ public class PileDriverController : VehicleControl
         // skipped for this frame.
         if (((guiController.activeScreen as ScreenControl)!=null && (guiController.activeScreen as ScreenControl).ScreenMode == ScreenControl.DrivingMode.DRIVEMODE))
         {
-            ApllyTrackOffset();
+            ApplyTrackOffset();
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
             currentHydraulicStatus = false;
@@ -173,9 +173,9 @@ public class PileDriverController : VehicleControl
             playHydraulicSound = true;
         }
 
-        ApllyDrilling();
-        ApllyHooking();
-        ApllyTubing();
+        ApplyDrilling();
+        ApplyHooking();
+        ApplyTubing();
         // Play or Stop is called only when the status changes, not on every frame.
         if(currentHydraulicStatus != playHydraulicSound)
         {
@@ -201,7 +201,7 @@ public class PileDriverController : VehicleControl
         }
     }
 
-    void ApllyHooking()
+    void ApplyHooking()
     {
         float distance = Vector3.Distance(hook.transform.position, trossAnchor.transform.position);
         // Distance is made negative when the hook is above the anchor, so a hook that rides high
@@ -224,13 +224,13 @@ public class PileDriverController : VehicleControl
         hook.transform.position = tross.GetChild(0).transform.position;
     }
 
-    void ApllyDrilling()
+    void ApplyDrilling()
     {
         // The drill may not rise above the tube less the offset, nor above maxDrillPosition,
         // whichever is lower.
         float tempY = tube.localPosition.y - drillTubeOffset;
         tempY = Mathf.Min(tempY, maxDrillPosition);
-        ApllyYTransform(drillControls, drill, minDrillPosition, tempY, speedDrill, true);
+        ApplyYTransform(drillControls, drill, minDrillPosition, tempY, speedDrill, true);
         ApplyYRotation(drillControls, drill, speedRotDrill);
         // A local height below 145 counts as under the terrain.
         if (drill.localPosition.y < 145)
@@ -243,19 +243,19 @@ public class PileDriverController : VehicleControl
         }
     }
 
-    void ApllyTubing()
+    void ApplyTubing()
     {
         // The tube may not drop below the drill plus the offset, nor below minTubePosition.
         float tempY = drill.localPosition.y + drillTubeOffset;
         tempY = Mathf.Max(minTubePosition, tempY);
-        ApllyYTransform(tubeControls, tube, tempY, maxTubePosition, speedMovTubing, false);
+        ApplyYTransform(tubeControls, tube, tempY, maxTubePosition, speedMovTubing, false);
     }
 
     /// <summary>
     /// Moves obj along local Y only while the slider sits at 1 (up) or 0 (down), within
     /// minPos..maxPos; values in between leave it still.
     /// </summary>
-    void ApllyYTransform(Scrollbar control, Transform obj, float minPos, float maxPos, float speedMovement, bool deformator)
+    void ApplyYTransform(Scrollbar control, Transform obj, float minPos, float maxPos, float speedMovement, bool deformator)
     {
         float tempY = obj.localPosition.y;
         if (control.value == 1 && tempY < maxPos)
@@ -321,7 +321,7 @@ public class PileDriverController : VehicleControl
         }
     }
 
-    void ApllyTrackOffset()
+    void ApplyTrackOffset()
     {
         float valueUpDown = CnInputManager.GetAxis("Vertical");
         float valueRightLeft = CnInputManager.GetAxis("Horizontal");

@@ -196,7 +196,7 @@ public class PumpController : VehicleControl
     void Tower()
 	{
         float input = CrossPlatformInputManager.GetAxis("ConcretePumpHorizontal");
-        ApllyRotation(tower, input, speedTower);
+        ApplyRotation(tower, input, speedTower);
     }
 
 	void Arm()
@@ -204,11 +204,11 @@ public class PumpController : VehicleControl
         foreach (ArmInput armInput in armsInputs)
         {
             float input = armInput.input.value;
-            ApllyCurving(armInput.arm, input, armInput.speed, armInput.xRotAxis, armInput.yRotAxis, armInput.zRotAxis, armInput.minAngle, armInput.maxAngle, armInput);
+            ApplyCurving(armInput.arm, input, armInput.speed, armInput.xRotAxis, armInput.yRotAxis, armInput.zRotAxis, armInput.minAngle, armInput.maxAngle, armInput);
         }
     }
 
-	void ApllyRotation(Transform rotator, float input, float speed)
+	void ApplyRotation(Transform rotator, float input, float speed)
 	{
 		if (input != 0)
         {
@@ -222,7 +222,7 @@ public class PumpController : VehicleControl
     /// slider 1 or 0; if the new angle to the parent leaves minAngle..maxAngle, the turn is undone
     /// and the sound flag is cleared.
     /// </summary>
-    float ApllyCurving(Transform rotator, float input, float speed, bool xAxis, bool yAxis, bool zAxis, float minAngle, float maxAngle,  ArmInput armInput)
+    float ApplyCurving(Transform rotator, float input, float speed, bool xAxis, bool yAxis, bool zAxis, float minAngle, float maxAngle,  ArmInput armInput)
     {
         Vector3 rotationAxis = Vector3.zero;
         float correction = speed;

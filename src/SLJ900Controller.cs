@@ -96,8 +96,8 @@ public class SLJ900Controller : MonoBehaviour
         // The bridge only goes down, one unit per second, while its slider is held at 0.
         float bridgeLegInputValue = bridgeLegInput.pressed && bridgeLegInput.value == 0 ? 1 : 0f;
 
-        ApllyXRotation(firstLeg, firstLegInputValue, turnSpeed);
-        ApllyXRotation(secondLeg, secondLegInputValue, turnSpeed);
+        ApplyXRotation(firstLeg, firstLegInputValue, turnSpeed);
+        ApplyXRotation(secondLeg, secondLegInputValue, turnSpeed);
         bridge.position += Vector3.up * -bridgeLegInputValue * Time.deltaTime;
 
         // The chassis can slide only where the slide leaves it within 9 units of the leg base.
@@ -107,7 +107,7 @@ public class SLJ900Controller : MonoBehaviour
         }
     }
 
-    void ApllyXRotation(Transform rotator, float input, float speed)
+    void ApplyXRotation(Transform rotator, float input, float speed)
     {
         if (input != 0)
         {
