@@ -207,7 +207,6 @@ public class PileDriverController : VehicleControl
         // Distance is made negative when the hook is above the anchor, so a hook that rides high
         // still counts as short for the payout check.
         distance = hook.transform.position.y > trossAnchor.transform.position.y ? -distance : distance;
-        float tempY = hook.transform.position.y;
         // Slider value 0 pays out cable up to maxTrosLength; value 1 reels in but stops at 7
         // units, so the hook never reaches the anchor.
         if (hookCraneControl.value == 0  && distance < maxTrosLength)

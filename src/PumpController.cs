@@ -66,7 +66,7 @@ public class PumpController : VehicleControl
     {
         Subscribing();
         InitializeSettings();
-        this.currentHydraulicStatus = false;
+        currentHydraulicStatus = false;
 
         guiControler = MainController.instance.GetController<GUIController>();
     }
@@ -76,8 +76,8 @@ public class PumpController : VehicleControl
         concreteStatus = false;
         concreteHoseStatus = false;
         concreteClicked = false;
-        this.defaultHoseRotation = concreteHose.localRotation;
-        this.defaultDown = Quaternion.Euler(Vector3.forward);
+        defaultHoseRotation = concreteHose.localRotation;
+        defaultDown = Quaternion.Euler(Vector3.forward);
         foreach (ArmInput armInput in armsInputs)
         {
             armInput.canMoveUp = true;
@@ -263,7 +263,6 @@ public class PumpController : VehicleControl
         
         correction *= Time.deltaTime;
 
-        Vector3 temp = rotator.localEulerAngles;
         rotator.Rotate(Vector3.right, correction);
 
         // The signed angle from the parent's up to the arm's up, negative when the arm leans
@@ -283,8 +282,7 @@ public class PumpController : VehicleControl
     /// </summary>
     float DirectionAngle(Vector3 from, Vector3 to, Vector3 direction)
     {
-        float val;
-        val = Vector3.Angle(from, to);
+        float val = Vector3.Angle(from, to);
         if (Vector3.Dot(to, direction) < 0)
         {
             val *= -1;

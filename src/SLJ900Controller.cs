@@ -82,7 +82,7 @@ public class SLJ900Controller : MonoBehaviour
             moveChassisScrollbar.interactable = false;
             changeControllButton.interactable = true;
             bridgeCollider.enabled = false;
-            legBase.SetParent(this.transform);
+            legBase.SetParent(transform);
         }
     }
 
