@@ -47,7 +47,7 @@ public class PumpController : VehicleControl
     private bool concreteClicked;
     private bool concreteStatus;
     private bool concreteHoseStatus;
-    private GUIController guiControler;
+    private GUIController guiController;
 
     void Subscribing()
     {
@@ -68,7 +68,7 @@ public class PumpController : VehicleControl
         InitializeSettings();
         currentHydraulicStatus = false;
 
-        guiControler = MainController.instance.GetController<GUIController>();
+        guiController = MainController.instance.GetController<GUIController>();
     }
 
     void InitializeSettings()
@@ -88,7 +88,7 @@ public class PumpController : VehicleControl
     void Update()
 	{
         // Outside a ScreenControl screen the body goes back to physics and the sound stops.
-        if (!guiControler.isActiveScreen<ScreenControl>())
+        if (!guiController.isActiveScreen<ScreenControl>())
         {
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
@@ -104,14 +104,14 @@ public class PumpController : VehicleControl
         playHydraulicSound = false;
 
         // Works only while the active screen is a concrete pump screen.
-        if (!(guiControler.activeScreen as ScreenControl) || (guiControler.activeScreen as ScreenControl).type != CarType.СoncretePump)
+        if (!(guiController.activeScreen as ScreenControl) || (guiController.activeScreen as ScreenControl).type != CarType.СoncretePump)
         {
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
             return;
         }
 
-        if (guiControler.activeScreen as ScreenControl && (guiControler.activeScreen as ScreenControl).ScreenMode == ScreenControl.DrivingMode.WORKMODE)
+        if (guiController.activeScreen as ScreenControl && (guiController.activeScreen as ScreenControl).ScreenMode == ScreenControl.DrivingMode.WORKMODE)
         {
             StopMoving();
         }
