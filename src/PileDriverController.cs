@@ -227,9 +227,9 @@ public class PileDriverController : VehicleControl
     {
         // The drill may not rise above the tube less the offset, nor above maxDrillPosition,
         // whichever is lower.
-        float tempY = tube.localPosition.y - drillTubeOffset;
-        tempY = Mathf.Min(tempY, maxDrillPosition);
-        ApplyYTransform(drillControls, drill, minDrillPosition, tempY, speedDrill, true);
+        float maxDrillY = tube.localPosition.y - drillTubeOffset;
+        maxDrillY = Mathf.Min(maxDrillY, maxDrillPosition);
+        ApplyYTransform(drillControls, drill, minDrillPosition, maxDrillY, speedDrill, true);
         ApplyYRotation(drillControls, drill, speedRotDrill);
         // A local height below 145 counts as under the terrain.
         if (drill.localPosition.y < 145)
@@ -245,9 +245,9 @@ public class PileDriverController : VehicleControl
     void ApplyTubing()
     {
         // The tube may not drop below the drill plus the offset, nor below minTubePosition.
-        float tempY = drill.localPosition.y + drillTubeOffset;
-        tempY = Mathf.Max(minTubePosition, tempY);
-        ApplyYTransform(tubeControls, tube, tempY, maxTubePosition, speedMovTubing, false);
+        float minTubeY = drill.localPosition.y + drillTubeOffset;
+        minTubeY = Mathf.Max(minTubePosition, minTubeY);
+        ApplyYTransform(tubeControls, tube, minTubeY, maxTubePosition, speedMovTubing, false);
     }
 
     /// <summary>
@@ -256,8 +256,8 @@ public class PileDriverController : VehicleControl
     /// </summary>
     void ApplyYTransform(Scrollbar control, Transform obj, float minPos, float maxPos, float speedMovement, bool deformator)
     {
-        float tempY = obj.localPosition.y;
-        if (control.value == 1 && tempY < maxPos)
+        float currentY = obj.localPosition.y;
+        if (control.value == 1 && currentY < maxPos)
         {
             obj.transform.localPosition += new Vector3(0, speedMovement * Time.deltaTime, 0);
             playHydraulicSound = true;
@@ -266,7 +266,7 @@ public class PileDriverController : VehicleControl
                 deformer.canDeform = false;
             }
         }
-        else if(control.value == 0 && tempY > minPos)
+        else if(control.value == 0 && currentY > minPos)
         {
             obj.transform.localPosition -= new Vector3(0, speedMovement * Time.deltaTime, 0);
             playHydraulicSound = true;

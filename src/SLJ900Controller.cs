@@ -122,10 +122,10 @@ public class SLJ900Controller : MonoBehaviour
     {
         // The leg base position is saved and restored, so moving the chassis does not carry the
         // leg base along while it is a child.
-        Vector3 temp = legBase.position;
+        Vector3 legBasePosition = legBase.position;
         Vector3 shift = transform.forward * input * Time.deltaTime * shiftSpeed;
         transform.position +=shift;
-        legBase.position = temp;
+        legBase.position = legBasePosition;
     }
 
     public void ChangeCam()
